@@ -4,6 +4,7 @@ using UnityEngine;
 [Serializable]
 public class BoostProduct
 {
+    public BoostType type;
     public Sprite icon;
     public string description;
     /// <summary>

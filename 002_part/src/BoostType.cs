@@ -1,0 +1,5 @@
+public enum BoostType
+{
+	Random_color,
+	Bomb
+}
