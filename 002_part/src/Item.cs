@@ -15,7 +15,7 @@ public class Item : MonoBehaviour
 		do
 		{
 			color = Random.Range(0, LevelManager.THIS.colorLimit);
-		} while (color == exceptColor || !canMatch && (LevelManager.THIS.GetLine(square, 1, 0).Count >= 3 || LevelManager.THIS.GetLine(square, 0, 1).Count >= 3));
+		} while (color == exceptColor || !canMatch && LevelManager.THIS.GetMatch(square).Count > 0);
 	}
 
 	/// <summary>

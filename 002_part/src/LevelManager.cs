@@ -110,7 +110,7 @@ public class LevelManager : MonoBehaviour
 	/// <summary>
 	/// The unbroken line of items of the square's colour through it, along (dCol, dRow) both ways.
 	/// </summary>
-	public List<Item> GetLine(Square square, int dCol, int dRow)
+	List<Item> GetLine(Square square, int dCol, int dRow)
 	{
 		List<Item> line = new List<Item>();
 		if (square.item == null) return line;
@@ -128,6 +128,19 @@ public class LevelManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The items of every horizontal or vertical line of three or more of the square's colour through it.
+	/// </summary>
+	public List<Item> GetMatch(Square square)
+	{
+		List<Item> match = new List<Item>();
+		foreach (List<Item> line in new[] { GetLine(square, 1, 0), GetLine(square, 0, 1) })
+		{
+			if (line.Count >= 3) match.AddRange(line);
+		}
+		return match;
+	}
+
+	/// <summary>
 	/// Destroys every horizontal or vertical line of three or more items of one colour.
 	/// </summary>
 	public void FindMatches()
@@ -135,10 +148,7 @@ public class LevelManager : MonoBehaviour
 		HashSet<Item> matched = new HashSet<Item>();
 		foreach (Square square in squares)
 		{
-			foreach (List<Item> line in new[] { GetLine(square, 1, 0), GetLine(square, 0, 1) })
-			{
-				if (line.Count >= 3) matched.UnionWith(line);
-			}
+			matched.UnionWith(GetMatch(square));
 		}
 		foreach (Item item in matched)
 		{
