@@ -44,6 +44,8 @@ namespace GoogleMobileAds.Api
 			OnAdLoaded?.Invoke(this, EventArgs.Empty);
 		}
 
+		public void Destroy() => Write("destroyed");
+
 		protected void Write(string what) => Console.WriteLine("AdMob " + GetType().Name + " " + adUnitId + ": " + what);
 
 		protected void Open()
@@ -67,7 +69,6 @@ namespace GoogleMobileAds.Api
 		protected AdView(string adUnitId, AdPosition position) : base(adUnitId) { this.position = position; }
 		public void Show() => Write("shown at " + position);
 		public void Hide() => Write("hidden");
-		public void Destroy() => Write("destroyed");
 	}
 
 	public class BannerView : AdView

@@ -52,7 +52,7 @@ public class MenuTests : Game
 		Assert.True(Find("LoadingScreen").activeSelf);
 		Assert.False(Find("Players").activeSelf);
 		Host.Run(0.04f);
-		Assert.Equal(1, bar.fillAmount);
+		Assert.Equal(0.9f, bar.fillAmount);
 		Assert.NotNull(Find("LevelManager"));
 		Assert.Null(Find("Menu"));
 	}

@@ -78,12 +78,13 @@ public class AdController: MonoBehaviour {
         }
     }
     /// <summary>
-    /// Creates a new bottom banner on each call and replaces bannerViewAdmob. Load errors arrive
+    /// Destroys any earlier banner, then creates a new bottom banner. Load errors arrive
     /// through HandleAdFailedToLoad, and exceptions during setup are swallowed.
     /// </summary>
     public void LoadAdmodBanner() {
         string bannerAdUnit = androidBanner;
         try {
+            HideAdmobBanner();
             // Create a banner at the bottom of the screen.
             bannerViewAdmob = new BannerView(bannerAdUnit, AdSize.Banner, AdPosition.Bottom);
 
@@ -110,6 +111,9 @@ public class AdController: MonoBehaviour {
     public void loadAdmobInterstitial() {
         string interstitialAd = androidInterstitial;
         try {
+            if(interstitialAdMob != null) {
+                interstitialAdMob.Destroy();
+            }
             interstitialAdMob = new InterstitialAd(interstitialAd);
             interstitialAdMob.OnAdLoaded += HandleInterstitialLoaded;
             interstitialAdMob.OnAdFailedToLoad += HandleInterstitialFailedToLoad;
@@ -127,6 +131,9 @@ public class AdController: MonoBehaviour {
         print("Admob - CreateNewRewardInterstitial");
         string adId = string.Empty;
         adId = androidInterstitialReward;
+        if(rewardInterstitial != null) {
+            rewardInterstitial.Destroy();
+        }
         rewardInterstitial = new InterstitialAd(adId);
         rewardInterstitial.OnAdLoaded += this.HandleAdLoadedR;
         rewardInterstitial.OnAdFailedToLoad += this.HandleAdFailedToLoadR;
@@ -166,6 +173,9 @@ public class AdController: MonoBehaviour {
     public void RequestNativeExpressAdViewPause() {
         string NativeExpressADAdunitId = nativeAndroidAd;
         Debug.Log("Adunit Id - " + NativeExpressADAdunitId);
+        if(this.nativeExpressAdView != null) {
+            this.nativeExpressAdView.Destroy();
+        }
         // 360x320 view centred on screen.
         this.nativeExpressAdView =
                         new NativeExpressAdView(NativeExpressADAdunitId, new AdSize(360, 320),
@@ -195,6 +205,9 @@ public class AdController: MonoBehaviour {
     public void RequestNativeExpressAdView() {
         string NativeExpressADAdunitId = nativeAndroidAd;
         Debug.Log("Adunit Id - " + NativeExpressADAdunitId);
+        if(this.nativeExpressAdView != null) {
+            this.nativeExpressAdView.Destroy();
+        }
         this.nativeExpressAdView =
                         new NativeExpressAdView(NativeExpressADAdunitId, new AdSize(360, 320),
                                 AdPosition.Center);
@@ -315,8 +328,8 @@ public class AdController: MonoBehaviour {
             fromBooster = false;
             CheckForReward();
         }
-        // Each close creates and loads a new interstitial, so the next ShowAdmobInterstitial has a
-        // fresh ad to show.
+        // Each close destroys this interstitial and loads a new one, so the next ShowAdmobInterstitial
+        // has a fresh ad to show.
         loadAdmobInterstitial();
     }
 

@@ -26,7 +26,7 @@ public class ExitCode : MonoBehaviour {
 			ShowPopup();
 		}
 		if (async!=null) {
-			bar.fillAmount += async.progress * 100;
+			bar.fillAmount = async.progress;
 		}
 	}
 

@@ -55,6 +55,9 @@ public class InGameFBAd : MonoBehaviour
 		if (interstitialAd != null) {
 			interstitialAd.Dispose ();
 		}
+		if (rewardinterstitialAd != null) {
+			rewardinterstitialAd.Dispose ();
+		}
 	}
 
 	public void LoadFBBanner()

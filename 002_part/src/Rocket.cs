@@ -51,6 +51,12 @@ public class Rocket : MonoBehaviour
             }
         }
 
+        // Clears what the flight left when _time held fewer frames than the column has items.
+        for (; counter < itemsList.Count; counter++)
+        {
+            try { itemsList[counter].DestroyItem(true, string.Empty, false, false); } catch { }
+        }
+
         // Snaps to the end because the last lerp step can stop short of 1.
         transform.localPosition = _endLocalposition;
         // Rechecks matches only after the column is cleared, then hides the rocket for reuse.
