@@ -173,9 +173,7 @@ public class AdController: MonoBehaviour {
     public void RequestNativeExpressAdViewPause() {
         string NativeExpressADAdunitId = nativeAndroidAd;
         Debug.Log("Adunit Id - " + NativeExpressADAdunitId);
-        if(this.nativeExpressAdView != null) {
-            this.nativeExpressAdView.Destroy();
-        }
+        HideNativeAdmob();
         // 360x320 view centred on screen.
         this.nativeExpressAdView =
                         new NativeExpressAdView(NativeExpressADAdunitId, new AdSize(360, 320),
@@ -205,9 +203,7 @@ public class AdController: MonoBehaviour {
     public void RequestNativeExpressAdView() {
         string NativeExpressADAdunitId = nativeAndroidAd;
         Debug.Log("Adunit Id - " + NativeExpressADAdunitId);
-        if(this.nativeExpressAdView != null) {
-            this.nativeExpressAdView.Destroy();
-        }
+        HideNativeAdmob();
         this.nativeExpressAdView =
                         new NativeExpressAdView(NativeExpressADAdunitId, new AdSize(360, 320),
                                 AdPosition.Center);
