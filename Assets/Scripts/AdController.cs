@@ -82,11 +82,10 @@ public class AdController: MonoBehaviour {
     /// through HandleAdFailedToLoad, and exceptions during setup are swallowed.
     /// </summary>
     public void LoadAdmodBanner() {
-        string bannerAdUnit = androidBanner;
         try {
             HideAdmobBanner();
             // Create a banner at the bottom of the screen.
-            bannerViewAdmob = new BannerView(bannerAdUnit, AdSize.Banner, AdPosition.Bottom);
+            bannerViewAdmob = new BannerView(androidBanner, AdSize.Banner, AdPosition.Bottom);
 
             // Register for ad events.
             bannerViewAdmob.OnAdLoaded += HandleAdLoaded;
@@ -109,12 +108,11 @@ public class AdController: MonoBehaviour {
     }
     #region INTERSTITIAL
     public void loadAdmobInterstitial() {
-        string interstitialAd = androidInterstitial;
         try {
             if(interstitialAdMob != null) {
                 interstitialAdMob.Destroy();
             }
-            interstitialAdMob = new InterstitialAd(interstitialAd);
+            interstitialAdMob = new InterstitialAd(androidInterstitial);
             interstitialAdMob.OnAdLoaded += HandleInterstitialLoaded;
             interstitialAdMob.OnAdFailedToLoad += HandleInterstitialFailedToLoad;
             interstitialAdMob.OnAdOpening += HandleInterstitialOpened;
@@ -129,12 +127,10 @@ public class AdController: MonoBehaviour {
 
     public void CreateNewRewardInterstitial() {
         print("Admob - CreateNewRewardInterstitial");
-        string adId = string.Empty;
-        adId = androidInterstitialReward;
         if(rewardInterstitial != null) {
             rewardInterstitial.Destroy();
         }
-        rewardInterstitial = new InterstitialAd(adId);
+        rewardInterstitial = new InterstitialAd(androidInterstitialReward);
         rewardInterstitial.OnAdLoaded += this.HandleAdLoadedR;
         rewardInterstitial.OnAdFailedToLoad += this.HandleAdFailedToLoadR;
         rewardInterstitial.OnAdOpening += this.HandleAdOpenedR;
@@ -171,12 +167,11 @@ public class AdController: MonoBehaviour {
 
     #region NATIVE_AD
     public void RequestNativeExpressAdViewPause() {
-        string NativeExpressADAdunitId = nativeAndroidAd;
-        Debug.Log("Adunit Id - " + NativeExpressADAdunitId);
+        Debug.Log("Adunit Id - " + nativeAndroidAd);
         HideNativeAdmob();
         // 360x320 view centred on screen.
         this.nativeExpressAdView =
-                        new NativeExpressAdView(NativeExpressADAdunitId, new AdSize(360, 320),
+                        new NativeExpressAdView(nativeAndroidAd, new AdSize(360, 320),
                                 AdPosition.Center);
         // Called when an ad request has successfully loaded.
         this.nativeExpressAdView.OnAdLoaded +=
@@ -201,11 +196,10 @@ public class AdController: MonoBehaviour {
     /// RequestNativeExpressAdViewPause leaves it visible instead.
     /// </summary>
     public void RequestNativeExpressAdView() {
-        string NativeExpressADAdunitId = nativeAndroidAd;
-        Debug.Log("Adunit Id - " + NativeExpressADAdunitId);
+        Debug.Log("Adunit Id - " + nativeAndroidAd);
         HideNativeAdmob();
         this.nativeExpressAdView =
-                        new NativeExpressAdView(NativeExpressADAdunitId, new AdSize(360, 320),
+                        new NativeExpressAdView(nativeAndroidAd, new AdSize(360, 320),
                                 AdPosition.Center);
         // Called when an ad request has successfully loaded.
         this.nativeExpressAdView.OnAdLoaded +=

@@ -23,13 +23,11 @@ public class BoostHelp : MonoBehaviour {
 		{
 			// Item index 40 here and index 4 below must match the hand positions set next to them.
 			LevelManager.THIS.GetItems()[40].GetComponent<BoxCollider2D>().enabled = true;
-			Item item = LevelManager.THIS.GetItems()[40].GetComponent<Item>();
 			hand.localPosition = new Vector2(58,-258);
 		}
 		if (LevelManager.THIS.currentLevel == 2)
 		{
 			LevelManager.THIS.GetItems()[4].GetComponent<BoxCollider2D>().enabled = true;
-			Item item = LevelManager.THIS.GetItems()[4].GetComponent<Item>();
 			hand.localPosition = new Vector2(58,35);
 		}
 

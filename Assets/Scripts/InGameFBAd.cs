@@ -64,8 +64,7 @@ public class InGameFBAd : MonoBehaviour
 	{
 		if (AdController.controller != null) {
 			Debug.Log ("FB - Loading banner ad...");
-			var adView = new AdView (AdController.controller.FBBanner, AdSize.BANNER_HEIGHT_50);
-			this.adView = adView;
+			this.adView = new AdView (AdController.controller.FBBanner, AdSize.BANNER_HEIGHT_50);
 			this.adView.Register (this.gameObject);
 
 			// The banner is shown only after it loads. On failure the AdMob banner is shown
@@ -107,8 +106,7 @@ public class InGameFBAd : MonoBehaviour
 	{
 		if (AdController.controller != null) {
 			Debug.Log ("FB - Loading interstitial ad...");
-			var interstitialAd = new InterstitialAd (AdController.controller.FBInterstitial);
-			this.interstitialAd = interstitialAd;
+			this.interstitialAd = new InterstitialAd (AdController.controller.FBInterstitial);
 			this.interstitialAd.Register (this.gameObject);
 
 			interstitialAd.InterstitialAdDidLoad = delegate () {
@@ -142,8 +140,7 @@ public class InGameFBAd : MonoBehaviour
 	{
 		if (AdController.controller != null) {
 			Debug.Log ("FB - R Loading interstitial ad...");
-			var rewardinterstitialAd = new InterstitialAd (AdController.controller.FBInterstitial);
-			this.rewardinterstitialAd = rewardinterstitialAd;
+			this.rewardinterstitialAd = new InterstitialAd (AdController.controller.FBInterstitial);
 			this.rewardinterstitialAd.Register (this.gameObject);
 
 			rewardinterstitialAd.InterstitialAdDidLoad = delegate () {
