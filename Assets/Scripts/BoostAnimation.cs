@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class BoostAnimation : MonoBehaviour
 {
-    GameObject partcl;
+    GameObject particle;
     public Square square;
 
     public BoostAnimation()
@@ -17,16 +17,16 @@ public class BoostAnimation : MonoBehaviour
         // bomb effect.
         if (LevelManager.THIS.ActivatedBoost.type == BoostType.Random_color)
         {
-            partcl = Instantiate(LevelManager.THIS.SpiralEffectPrefab, transform.position, Quaternion.identity);
+            particle = Instantiate(LevelManager.THIS.SpiralEffectPrefab, transform.position, Quaternion.identity);
         }
         else
         {
-            partcl = Instantiate(Resources.Load("Prefabs/Effects/BlastBomb"), transform.position, Quaternion.identity) as GameObject;
+            particle = Instantiate(Resources.Load("Prefabs/Effects/BlastBomb"), transform.position, Quaternion.identity) as GameObject;
         }
            
        
         // The effect object is removed after one second whatever its particles are doing.
-        Destroy(partcl, 1);
+        Destroy(particle, 1);
     }
 
     public void OnFinished(BoostType boostType)
@@ -35,9 +35,9 @@ public class BoostAnimation : MonoBehaviour
         if (boostType == BoostType.Random_color)
         {
             // Recolouring only touches normal items around this square; null slots are skipped.
-            List<Item> inAround = LevelManager.THIS.GetItemsAround(square);
+            List<Item> itemsAround = LevelManager.THIS.GetItemsAround(square);
 
-            foreach (Item item in inAround)
+            foreach (Item item in itemsAround)
             {
                 if (item != null && item.currentType == ItemType.NORMAL)
                     item.GenColor(-1, true);

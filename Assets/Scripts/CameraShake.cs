@@ -33,9 +33,9 @@ public class CameraShake : MonoBehaviour {
 			// Offsets add up on the world position until the reset.
 			float quakeAmtX = Random.value*shakeAmt*2-shakeAmt;
 
-			Vector3 pp = transform.position;
-			pp.x += quakeAmtX;
-			transform.position = pp;
+			Vector3 position = transform.position;
+			position.x += quakeAmtX;
+			transform.position = position;
 		}
 	}
 
