@@ -5,11 +5,6 @@ public class Background : MonoBehaviour {
 
     public Sprite[] pictures;
 
-
-    public Background()
-    {
-    }
-
     void OnEnable()
     {
         // Only the first picture is ever used, so pictures needs at least one entry once a level

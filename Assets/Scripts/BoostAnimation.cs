@@ -6,10 +6,6 @@ public class BoostAnimation : MonoBehaviour
     GameObject particle;
     public Square square;
 
-    public BoostAnimation()
-    {
-    }
-
     public void ShowEffect()
     {
         Debug.Log("Type - " + LevelManager.THIS.ActivatedBoost.type);

@@ -12,8 +12,4 @@ public class BoostProduct
     /// </summary>
     public int[] count;
     public int[] GemPrices;
-
-    public BoostProduct()
-    {
-    }
 }
