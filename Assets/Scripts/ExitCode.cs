@@ -40,7 +40,13 @@ public class ExitCode : MonoBehaviour {
 		// With HTML ads on, the HTML interstitial and offer wall under canvasNative are hidden
 		// before the HTML exit popup shows. Otherwise the native popup's background is halved in
 		// height and its headline moved.
-		if (AdController.controller.showHtmlAd) {			GameObject.Find ("canvasNative").transform.Find ("HTMLInterstitial").GetComponent<WebViewInterstitial> ().HideInterstitialHtml ();			GameObject.Find ("canvasNative").transform.Find ("OfferWall").GetComponent<OfferWall> ().HideInterstitialHtml ();			if (popupView != null) {				popupView.showPopupExitHtml();			}		} else {
+		if (AdController.controller.showHtmlAd) {
+			GameObject.Find ("canvasNative").transform.Find ("HTMLInterstitial").GetComponent<WebViewInterstitial> ().HideInterstitialHtml ();
+			GameObject.Find ("canvasNative").transform.Find ("OfferWall").GetComponent<OfferWall> ().HideInterstitialHtml ();
+			if (popupView != null) {
+				popupView.showPopupExitHtml();
+			}
+		} else {
 			AlertPopup.transform.Find("Panel/Background").gameObject.GetComponent<RectTransform>().localScale = new Vector2(1f,0.5f);
 			AlertPopup.transform.Find("Panel/Headline").gameObject.GetComponent<RectTransform>().localPosition = new Vector3(0,130,0);
 		}
@@ -50,7 +56,10 @@ public class ExitCode : MonoBehaviour {
 		// The HTML exit popup is hidden only when HTML ads are on. The native popup is always
 		// deactivated.
 		if (AdController.controller.showHtmlAd) {
-			if (popupView != null) {				popupView.HidePopupExitHtml();			}		}
+			if (popupView != null) {
+				popupView.HidePopupExitHtml();
+			}
+		}
 		AlertPopup.SetActive (false);
 	}
 

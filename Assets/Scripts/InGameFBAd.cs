@@ -43,7 +43,10 @@ public class InGameFBAd : MonoBehaviour
 		// exists and Facebook ads are on.
 		yield return new WaitForSeconds(3.5f);
 
-		if (AdController.controller != null && AdController.controller.facebookOn) {			LoadFBInterstitial();			LoadFBRewardInterstitial();		}
+		if (AdController.controller != null && AdController.controller.facebookOn) {
+			LoadFBInterstitial();
+			LoadFBRewardInterstitial();
+		}
 
 	}
 
@@ -230,7 +233,9 @@ public class InGameFBAd : MonoBehaviour
 	/// <summary>
 	/// Adds AdController.coinReward coins and clears noAdResume.
 	/// </summary>
-	public void CheckForReward(){		InitScript.Instance.AddCoins (AdController.controller.coinReward);
-		AdController.controller.noAdResume = false;	}
+	public void CheckForReward(){
+		InitScript.Instance.AddCoins (AdController.controller.coinReward);
+		AdController.controller.noAdResume = false;
+	}
 
 }
